@@ -28,7 +28,7 @@ public class UserActions_Home : MonoBehaviour {
 	public GameObject buttonNext, buttonGame;
 	public Toggle[] togglesTrace, togglesTime;
 
-	public AU au;
+	public AudioUpdater au;
 	public Slider sensivitySlider;
 	public Toggle toggleGameMusic, toggleMenuMusic;
 	public AudioSource music;

@@ -1,0 +1,7 @@
+/// <summary>
+/// Side that PreventTransportScript checks before a lane change.
+/// </summary>
+public enum CheckerDirections {
+	Left,
+	Right
+}
