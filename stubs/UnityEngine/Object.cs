@@ -209,6 +209,11 @@ namespace UnityEngine {
 			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
 		}
 
+		public void SetParent(Transform parent, bool worldPositionStays) {
+			if (worldPositionStays) this.parent = parent;
+			else SetParentLocal(parent);
+		}
+
 		public void Rotate(Vector3 eulers) {
 			localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
 		}
