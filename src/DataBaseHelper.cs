@@ -116,8 +116,7 @@ public class DataBaseHelper : MonoBehaviour
 		}
 		catch(Exception)
 		{
-			// A missing key stores 0, replacing the field's initial value of 1.
-			CommonData.firstMotorcycle = 0;
+			CommonData.firstMotorcycle = 1;
 			Save_firstMotorcycle();
 		}
 		return CommonData.firstMotorcycle;

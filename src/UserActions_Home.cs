@@ -37,6 +37,29 @@ public class UserActions_Home : MonoBehaviour {
 
 	private void Awake() {
 		
+		// Saved progress is read back first: _FirstRender restores the toggles from selectedTrace.
+		DataBaseHelper.Load_gameMusic();
+		DataBaseHelper.Load_menuMusic();
+		DataBaseHelper.Load_sensivity();
+		DataBaseHelper.Load_scores();
+		DataBaseHelper.Load_selectedMotorcycle();
+		DataBaseHelper.Load_firstMotorcycle();
+		DataBaseHelper.Load_secondMotorcycle();
+		DataBaseHelper.Load_thirdMotorcycle();
+		DataBaseHelper.Load_fourthMotorcycle();
+		DataBaseHelper.Load_fifthMotorcycle();
+		DataBaseHelper.Load_selectedTrace();
+
+		foreach (var trace in new[] { "first", "second", "third", "fourth", "fifth" }) {
+			foreach (var time in new[] { "Morning", "Day", "Evening", "Night" }) {
+				DataBaseHelper.Load_Trace(trace + "Trace" + time);
+			}
+		}
+
+		sensivitySlider.value = CommonData.sensivity;
+		toggleGameMusic.isOn = CommonData.gameMusic == 1;
+		toggleMenuMusic.isOn = CommonData.menuMusic == 1;
+
 		_FirstRender();
 	}
 

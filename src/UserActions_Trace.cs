@@ -32,6 +32,9 @@ public class UserActions_Trace : MonoBehaviour
     {
         // Runs before the lookups so the reloading panel is hidden even when they fail.
         canvasReloading.SetActive(false);
+        sensivitySlider.value = CommonData.sensivity;
+        toggleGameMusic.isOn = CommonData.gameMusic == 1;
+        toggleMenuMusic.isOn = CommonData.menuMusic == 1;
         try
         {
             // FindWithTag returns null when no object has the tag, so this or a later line throws

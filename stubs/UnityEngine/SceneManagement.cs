@@ -45,7 +45,7 @@ namespace UnityEngine.SceneManagement {
 		}
 
 		/// <summary>
-		/// Loads over the next frames: progress reaches 0.9 once loaded, and the scene is
+		/// Loads over the next frames: progress grows by 0.3 a frame up to 0.9, and the scene is
 		/// activated, at progress 1, in a later frame once allowSceneActivation is set.
 		/// </summary>
 		public static AsyncOperation LoadSceneAsync(string name) {
@@ -59,7 +59,7 @@ namespace UnityEngine.SceneManagement {
 			var operation = _operation;
 			if (operation == null) return;
 			if (operation.progress < 0.9f) {
-				operation.progress = 0.9f;
+				operation.progress = Math.Min(0.9f, operation.progress + 0.3f);
 			} else if (operation.allowSceneActivation) {
 				LoadScene(_loading);
 				operation.progress = 1;
