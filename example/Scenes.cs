@@ -153,7 +153,7 @@ public static class Scenes {
 		foreach (var side in new[] { "Left", "Right" }) {
 			var checker = Add<BonuseChecker>("Bonuse Checker " + side);
 			checker.transform.position = new Vector3(1, 1, side == "Left" ? 250 - 0.7205f : 250 + 0.7205f);
-			Box(checker.gameObject, new Vector3(1, 0.8f, 0.6f));
+			Box(checker.gameObject, new Vector3(1, 0.8f, 0.4f));
 			checker.mc = moto;
 			checker.m = moto.gameObject;
 			checker.textBonuse = textBonuse;

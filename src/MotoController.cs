@@ -289,6 +289,7 @@ public class MotoController : MonoBehaviour {
 	/// Метод начальной инициализации.
 	/// </summary>
 	private void _Initialization () {
+		StaticData.Init ();
 		_camera = GameObject.FindWithTag ("MainCamera");
 		_motorSound = GameObject.FindGameObjectWithTag ("Motocycle motor").GetComponent<AudioSource> ();
         // The motor starts quietly. From the first Update on, _UpdateSound derives the volume from

@@ -22,6 +22,7 @@ public abstract class GameTest {
 		foreach (var field in _initial) field.Key.SetValue(null, field.Value);
 		Time.timeScale = 1;
 		Input.acceleration = new Vector3(0, 0, 0);
+		foreach (var key in Enum.GetValues<KeyCode>()) Input.SetKey(key, false);
 		Scenes.Register();
 	}
 
