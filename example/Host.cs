@@ -27,7 +27,7 @@ public static class Host {
 		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		try {
 			if (words.Length == 2 && words[0] == "wait") {
-				Wait(_Number(words[1]));
+				_Wait(_Number(words[1]));
 				return true;
 			}
 			if (words.Length == 2 && (words[0] == "press" || words[0] == "release")) {
@@ -35,7 +35,12 @@ public static class Host {
 			} else if (words.Length == 2 && words[0] == "tilt") {
 				Input.acceleration = new Vector3(_Number(words[1]), 0, 0);
 			} else if (words.Length == 1 && words[0].StartsWith("Action_") && actions.GetType().GetMethod(words[0], Type.EmptyTypes) != null) {
-				actions.GetType().GetMethod(words[0], Type.EmptyTypes).Invoke(actions, null);
+				try {
+					actions.GetType().GetMethod(words[0], Type.EmptyTypes).Invoke(actions, null);
+				} catch (TargetInvocationException e) {
+					// As the engine does, a handler's exception is logged and the game goes on.
+					Console.Error.WriteLine(e.InnerException);
+				}
 			} else if (!_SetControl(words)) {
 				return false;
 			}
@@ -46,7 +51,7 @@ public static class Host {
 		return true;
 	}
 
-	public static void Wait(float seconds) {
+	private static void _Wait(float seconds) {
 		for (int i = 0; i < Math.Round(seconds / FRAME); i++) Engine.Step(FRAME);
 	}
 

@@ -92,7 +92,6 @@ public static class Scenes {
 		Host.actions = trace;
 
 		var moto = Add<MotoController>("Motocycle", null, true, "Motocycle");
-		moto.transform.position = new Vector3(0, 1, 250);
 		Box(moto.gameObject, new Vector3(2, 0.8f, 0.5f));
 		moto.useAccelerometr = true;
 		moto.modelsMotos = new GameObject[5];
@@ -109,6 +108,10 @@ public static class Scenes {
 		moto._sign1 = Sound("Sign 1", moto.gameObject, 1);
 		moto._sign2 = Sound("Sign 2", moto.gameObject, 1);
 		moto._sign3 = Sound("Sign 3", moto.gameObject, 1);
+		trace.lights = Node("Lights", moto.gameObject, false);
+		trace.lights2 = new[] { Node("Lights 2 Left", moto.gameObject, false), Node("Lights 2 Right", moto.gameObject, false) };
+		// Placed once its children are made: they move with it.
+		moto.transform.position = new Vector3(0, 1, 250);
 
 		var camera = Node("Main Camera", null, true, "MainCamera");
 		camera.transform.position = new Vector3(-0.242f, 3, 250);
@@ -146,8 +149,6 @@ public static class Scenes {
 		trace.toggleGameMusic = Add<Toggle>("Toggle Game Music", trace.canvasSettings);
 		trace.toggleMenuMusic = Add<Toggle>("Toggle Menu Music", trace.canvasSettings);
 		trace.canvasReloading = Add<Image>("Canvas Reloading", null, false).gameObject;
-		trace.lights = Node("Lights", moto.gameObject, false);
-		trace.lights2 = new[] { Node("Lights 2 Left", moto.gameObject, false), Node("Lights 2 Right", moto.gameObject, false) };
 
 		var danger = Sound("Danger", null, 1);
 		foreach (var side in new[] { "Left", "Right" }) {
@@ -214,7 +215,7 @@ public static class Scenes {
 
 	private static GameObject Node(string name, GameObject parent = null, bool active = true, string tag = "Untagged") {
 		var node = new GameObject(name) { tag = tag };
-		if (parent != null) node.transform.SetParent(parent.transform, false);
+		if (parent != null) node.transform.parent = parent.transform;
 		node.SetActive(active);
 		return node;
 	}

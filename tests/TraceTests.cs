@@ -132,7 +132,9 @@ public class TraceTests : GameTest {
 		var screen = Run("wait 0.5");
 		Shown(screen, "Canvas Crush", "Broken Glass: playing, volume 1", "Motocycle motor: playing, volume 0");
 		Assert.False(Moto.men.activeSelf);
-		Assert.False(GameObject.FindWithTag("MainCamera").GetComponent<Rigidbody>().isKinematic);
+		var camera = GameObject.FindWithTag("MainCamera").GetComponent<Rigidbody>();
+		Assert.False(camera.isKinematic);
+		Assert.InRange(camera.force.y, 190, 200);
 
 		int total = (int)(StaticData.Distanse * 10) + 30 + 100;
 		Assert.Equal(1000 + total, PlayerPrefs.GetInt("scores"));

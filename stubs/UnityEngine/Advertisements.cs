@@ -13,14 +13,14 @@ namespace UnityEngine.Advertisements {
 
 	public static class Advertisement {
 
-		public static bool isInitialized { get; private set; }
+		private static bool _initialized;
 
 		public static void Initialize(string gameId) {
-			isInitialized = true;
+			_initialized = true;
 		}
 
 		public static bool IsReady(string placementId) {
-			return isInitialized;
+			return _initialized;
 		}
 
 		public static void Show(string placementId, ShowOptions showOptions) {

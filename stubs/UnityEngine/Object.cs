@@ -206,12 +206,6 @@ namespace UnityEngine {
 
 		public Vector3 eulerAngles {
 			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
-		}
-
-		public void SetParent(Transform parent, bool worldPositionStays) {
-			if (worldPositionStays) this.parent = parent;
-			else SetParentLocal(parent);
 		}
 
 		public void Rotate(Vector3 eulers) {

@@ -9,7 +9,6 @@ namespace UnityEngine {
 
 		public bool allowSceneActivation = true;
 		public float progress { get; internal set; }
-		public bool isDone { get; internal set; }
 	}
 }
 
@@ -63,7 +62,6 @@ namespace UnityEngine.SceneManagement {
 			} else if (operation.allowSceneActivation) {
 				LoadScene(_loading);
 				operation.progress = 1;
-				operation.isDone = true;
 			}
 		}
 	}
