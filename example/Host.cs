@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,6 +22,12 @@ public static class Host {
 	public static MonoBehaviour actions;
 
 	/// <summary>
+	/// For each public Action_ method of the scene's UserActions_*, the buttons that a tap reaches
+	/// it through, set by the scene's builder.
+	/// </summary>
+	public static readonly Dictionary<string, List<GameObject>> buttons = new Dictionary<string, List<GameObject>>();
+
+	/// <summary>
 	/// Carries out one command and runs a frame; false for input it does not know.
 	/// </summary>
 	public static bool Run(string line) {
@@ -34,13 +41,8 @@ public static class Host {
 				Input.SetKey(Enum.Parse<KeyCode>(words[1]), words[0] == "press");
 			} else if (words.Length == 2 && words[0] == "tilt") {
 				Input.acceleration = new Vector3(_Number(words[1]), 0, 0);
-			} else if (words.Length == 1 && words[0].StartsWith("Action_") && actions.GetType().GetMethod(words[0], Type.EmptyTypes) != null) {
-				try {
-					actions.GetType().GetMethod(words[0], Type.EmptyTypes).Invoke(actions, null);
-				} catch (TargetInvocationException e) {
-					// As the engine does, a handler's exception is logged and the game goes on.
-					Console.Error.WriteLine(e.InnerException);
-				}
+			} else if (words.Length == 1 && buttons.ContainsKey(words[0])) {
+				_Tap(words[0]);
 			} else if (!_SetControl(words)) {
 				return false;
 			}
@@ -49,6 +51,38 @@ public static class Host {
 		}
 		Engine.Step(FRAME);
 		return true;
+	}
+
+	/// <summary>
+	/// Taps the first of the method's buttons that a finger reaches, or says why none is reached.
+	/// A toggle that is a method's button turns on as it is tapped.
+	/// </summary>
+	private static void _Tap(string method) {
+		var button = buttons[method].Find(b => _Refusal(b) == null);
+		if (button == null) {
+			var shown = buttons[method].Find(b => b.activeInHierarchy);
+			Console.WriteLine(shown != null ? _Refusal(shown) : method + ": no button on screen");
+			return;
+		}
+		if (button.GetComponent<Toggle>() != null) _Switch(button.GetComponent<Toggle>(), true);
+		try {
+			actions.GetType().GetMethod(method, Type.EmptyTypes).Invoke(actions, null);
+		} catch (TargetInvocationException e) {
+			// As the engine does, a handler's exception is logged and the game goes on.
+			Console.Error.WriteLine(e.InnerException);
+		}
+	}
+
+	/// <summary>
+	/// Why a tap does not reach the control: it is not on screen, it is disabled, or a button on it
+	/// takes the tap; null when it is reached.
+	/// </summary>
+	private static string _Refusal(GameObject control) {
+		if (!control.activeInHierarchy) return control.name + " is not on screen";
+		var button = control.GetComponent<Button>();
+		if (button != null && !button.interactable) return control.name + " is disabled";
+		var cover = Engine.Objects.FirstOrDefault(o => o.transform.parent == control.transform && o.activeInHierarchy && o.GetComponent<Button>() != null);
+		return cover == null ? null : cover.name + " takes the tap";
 	}
 
 	private static void _Wait(float seconds) {
@@ -90,27 +124,42 @@ public static class Host {
 	}
 
 	/// <summary>
-	/// Sets a toggle, a toggle of an array (turning the others of the group off) or the slider of
-	/// the UserActions_* field named by the first word.
+	/// Sets a toggle, a toggle of an array or the slider of the UserActions_* field named by the
+	/// first word, when a tap reaches it.
 	/// </summary>
 	private static bool _SetControl(string[] words) {
 		var field = actions.GetType().GetField(words[0], BindingFlags.Public | BindingFlags.Instance);
 		var control = field == null ? null : field.GetValue(actions);
-		if (control is Toggle && words.Length == 2 && (words[1] == "on" || words[1] == "off")) {
-			((Toggle)control).isOn = words[1] == "on";
-		} else if (control is Toggle[] && words.Length == 3 && (words[2] == "on" || words[2] == "off")) {
-			var group = (Toggle[])control;
-			var chosen = group[int.Parse(words[1], CultureInfo.InvariantCulture)];
-			if (words[2] == "on") {
-				foreach (var toggle in group) toggle.isOn = false;
-			}
-			chosen.isOn = words[2] == "on";
-		} else if (control is Slider && words.Length == 2) {
-			((Slider)control).value = _Number(words[1]);
-		} else {
+		var value = words[words.Length - 1];
+		if (control is Toggle[] && words.Length == 3) {
+			control = ((Toggle[])control)[int.Parse(words[1], CultureInfo.InvariantCulture)];
+		} else if (words.Length != 2) {
 			return false;
 		}
+		if (!(control is Slider) && !(control is Toggle && (value == "on" || value == "off"))) return false;
+		var gameObject = ((Component)control).gameObject;
+		if (_Refusal(gameObject) != null) {
+			Console.WriteLine(_Refusal(gameObject));
+		} else if (control is Slider) {
+			((Slider)control).value = _Number(value);
+		} else if (value == "on" && buttons.Any(b => b.Value.Contains(gameObject))) {
+			_Tap(buttons.First(b => b.Value.Contains(gameObject)).Key);
+		} else {
+			_Switch((Toggle)control, value == "on");
+		}
 		return true;
+	}
+
+	/// <summary>
+	/// Sets the toggle; one turned on turns the others of its UserActions_* array off.
+	/// </summary>
+	private static void _Switch(Toggle chosen, bool on) {
+		foreach (var field in actions.GetType().GetFields()) {
+			if (on && field.GetValue(actions) is Toggle[] group && group.Contains(chosen)) {
+				foreach (var toggle in group) toggle.isOn = false;
+			}
+		}
+		chosen.isOn = on;
 	}
 
 	private static float _Number(string word) {

@@ -25,36 +25,46 @@ public static class Scenes {
 		// Created first, so its Awake loads the saved values before AudioUpdater reads them.
 		var home = Add<UserActions_Home>("User Actions");
 		Host.actions = home;
+		Host.buttons.Clear();
 		var canvas = Node("Canvas Home");
 		home.textScores = Label("Text Scores", canvas);
 		home.textExitButton = Label("Button Exit", canvas, "EXIT");
-		home.buttonForStart = Add<Button>("Button Play", canvas).gameObject;
+		Tap(home.textExitButton.gameObject, "Action_Exit");
+		home.buttonForStart = Tap(Add<Button>("Button Play", canvas).gameObject, "Action_Play");
+		Tap(Node("Button Settings", canvas), "Action_Settings");
+		Tap(Node("Button Get Money", canvas), "Action_GetMoney");
+		Tap(Node("Button Gift", canvas), "Action_Gift");
 		home.imageBorder = Add<Image>("Image Border", canvas, false).gameObject;
 		home.giftMore = Add<Button>("Gift More", canvas, false).gameObject;
 		home.giftGames = Add<Button>("Gift Games", canvas, false).gameObject;
-		home.giftClose = Add<Button>("Gift Close", canvas, false).gameObject;
+		home.giftClose = Tap(Add<Button>("Gift Close", canvas, false).gameObject, "Action_GiftClose");
 
 		home.canvasMotos = Add<Image>("Canvas Motos", canvas).gameObject;
 		home.imagesMoto = new GameObject[5];
 		for (int i = 0; i < 5; i++) {
 			home.imagesMoto[i] = Add<Image>("Image Moto " + (i + 1), home.canvasMotos, false).gameObject;
 		}
-		home.imageLock = Add<Image>("Image Lock", home.canvasMotos).gameObject;
+		Tap(Node("Button Left", home.canvasMotos), "Action_Left");
+		Tap(Node("Button Right", home.canvasMotos), "Action_Right");
+		home.imageLock = Tap(Add<Image>("Image Lock", home.canvasMotos).gameObject, "Action_BuyMoto");
 		home.textPrice = Label("Text Price", home.canvasMotos);
-		home.buttonNext = Add<Button>("Button Next", canvas).gameObject;
-		home.buttonGame = Add<Button>("Button Game", canvas, false).gameObject;
+		home.buttonNext = Tap(Add<Button>("Button Next", canvas).gameObject, "Action_Next");
+		home.buttonGame = Tap(Add<Button>("Button Game", canvas, false).gameObject, "Action_Game");
 
 		home.canvasTraces = Add<Image>("Canvas Traces", canvas, false).gameObject;
 		home.togglesTrace = new Toggle[5];
 		for (int i = 0; i < 5; i++) {
 			home.togglesTrace[i] = Add<Toggle>("Toggle Trace " + (i + 1), home.canvasTraces);
+			Tap(home.togglesTrace[i].gameObject, "Action_Trace" + (i + 1));
 		}
 		home.togglesTime = new Toggle[4];
 		var times = new[] { "Morning", "Day", "Evening", "Night" };
+		// The lock over a time sells it: Action_BuyTrace_0..3 sell Morning, Day, Night, Evening.
+		var sellers = new[] { "Action_BuyTrace_0", "Action_BuyTrace_1", "Action_BuyTrace_3", "Action_BuyTrace_2" };
 		var locks = new GameObject[4];
 		for (int i = 0; i < 4; i++) {
 			home.togglesTime[i] = Add<Toggle>("Toggle " + times[i], home.canvasTraces);
-			locks[i] = Add<Image>("Image Lock " + times[i], home.togglesTime[i].gameObject).gameObject;
+			locks[i] = Tap(Add<Image>("Image Lock " + times[i], home.togglesTime[i].gameObject).gameObject, sellers[i]);
 		}
 		home.imageLockMorning = locks[0];
 		home.imageLockDay = locks[1];
@@ -63,16 +73,23 @@ public static class Scenes {
 
 		home.canvasBack = Add<Image>("Canvas Back", canvas, false).gameObject;
 		Label("Text Question", home.canvasBack, "Exit the game?");
+		Tap(Node("Button Yes", home.canvasBack), "Action_ExitYes");
+		Tap(Node("Button No", home.canvasBack), "Action_ExitNo");
 		home.canvasSetTrace = Add<Image>("Canvas Set Trace", canvas, false).gameObject;
 		Label("Text Set Trace", home.canvasSetTrace, "Choose a trace");
+		Tap(Node("Button Ok", home.canvasSetTrace), "Action_SetTraceOk");
 		home.canvasSetTime = Add<Image>("Canvas Set Time", canvas, false).gameObject;
 		Label("Text Set Time", home.canvasSetTime, "Choose a time");
+		Tap(Node("Button Ok", home.canvasSetTime), "Action_SetTimeOk");
 		home.canvasBuyTrace = Add<Image>("Canvas Buy Trace", canvas, false).gameObject;
 		home.textPriceTrace = Label("Text Price Trace", home.canvasBuyTrace);
+		Tap(Node("Button Buy", home.canvasBuyTrace), "Action_BuyTrace");
+		Tap(Node("Button Close", home.canvasBuyTrace), "Action_CloseBuyTrace");
 		home.canvasSettings = Add<Image>("Canvas Settings", canvas, false).gameObject;
 		home.sensivitySlider = Add<Slider>("Slider Sensivity", home.canvasSettings);
 		home.toggleGameMusic = Add<Toggle>("Toggle Game Music", home.canvasSettings);
 		home.toggleMenuMusic = Add<Toggle>("Toggle Menu Music", home.canvasSettings);
+		Tap(Node("Button Ok", home.canvasSettings), "Action_SettingOk");
 		home.loadingCanvas = Add<Image>("Canvas Loading", canvas, false).gameObject;
 		home.progressBar = Add<Image>("Progress Bar", home.loadingCanvas);
 		home.progressBar.fillAmount = 0;
@@ -90,6 +107,7 @@ public static class Scenes {
 	private static void BuildTrace() {
 		var trace = Add<UserActions_Trace>("User Actions");
 		Host.actions = trace;
+		Host.buttons.Clear();
 
 		var moto = Add<MotoController>("Motocycle", null, true, "Motocycle");
 		Box(moto.gameObject, new Vector3(2, 0.8f, 0.5f));
@@ -127,6 +145,11 @@ public static class Scenes {
 		textBonuse.gameObject.AddComponent<DangerousTextExtender>();
 		trace.buttonLight = Add<Image>("Button Light", hud);
 		trace.buttonLight.color = new Color(1, 1, 1, 0.5f);
+		Tap(trace.buttonLight.gameObject, "Action_Light");
+		Tap(Node("Button Pause", hud), "Action_Pause");
+		// A pedal acts while it is held: its press and its release are two taps.
+		Tap(Node("Pedal Throttle", hud), "Action_Accelerate", "Action_ResetAccelerate");
+		Tap(Node("Pedal Brake", hud), "Action_Braking", "Action_ResetBraking");
 
 		trace.canvasCrush = moto.canvasCrush = Add<Image>("Canvas Crush", null, false).gameObject;
 		trace.canvasLose = moto.canvasLoose = Add<Image>("Canvas Lose", null, false).gameObject;
@@ -141,13 +164,22 @@ public static class Scenes {
 		ss.textMoneysCars = Label("Text Points Cars", trace.canvasLose);
 		ss.textMoneysDangerous = Label("Text Points Dangerous", trace.canvasLose);
 		ss.textMoneysTotal = Label("Text Points Total", trace.canvasLose);
+		Tap(Node("Button Restart", trace.canvasLose), "Action_Restart");
+		Tap(Node("Button Home", trace.canvasLose), "Action_Home");
 		trace.canvasPause = Add<Image>("Canvas Pause", null, false).gameObject;
+		Tap(Node("Button Resume", trace.canvasPause), "Action_Resume");
+		Tap(Node("Button Restart", trace.canvasPause), "Action_Restart");
+		Tap(Node("Button Home", trace.canvasPause), "Action_Home");
+		Tap(Node("Button Settings", trace.canvasPause), "Action_Settings");
 		trace.canvasBack = Add<Image>("Canvas Back", null, false).gameObject;
 		Label("Text Question", trace.canvasBack, "Exit the race?");
+		Tap(Node("Button Yes", trace.canvasBack), "Action_Home");
+		Tap(Node("Button No", trace.canvasBack), "Action_Resume");
 		trace.canvasSettings = Add<Image>("Canvas Settings", null, false).gameObject;
 		trace.sensivitySlider = Add<Slider>("Slider Sensivity", trace.canvasSettings);
 		trace.toggleGameMusic = Add<Toggle>("Toggle Game Music", trace.canvasSettings);
 		trace.toggleMenuMusic = Add<Toggle>("Toggle Menu Music", trace.canvasSettings);
+		Tap(Node("Button Ok", trace.canvasSettings), "Action_SettingOk");
 		trace.canvasReloading = Add<Image>("Canvas Reloading", null, false).gameObject;
 
 		var danger = Sound("Danger", null, 1);
@@ -212,6 +244,19 @@ public static class Scenes {
 	}
 
 	// ------------------------- HELPERS
+
+	/// <summary>
+	/// Makes the object the button that a tap on it reaches these methods of the scene's
+	/// UserActions_* through; a toggle is its own button.
+	/// </summary>
+	private static GameObject Tap(GameObject button, params string[] methods) {
+		if (button.GetComponent<Button>() == null && button.GetComponent<Toggle>() == null) button.AddComponent<Button>();
+		foreach (var method in methods) {
+			if (!Host.buttons.ContainsKey(method)) Host.buttons[method] = new List<GameObject>();
+			Host.buttons[method].Add(button);
+		}
+		return button;
+	}
 
 	private static GameObject Node(string name, GameObject parent = null, bool active = true, string tag = "Untagged") {
 		var node = new GameObject(name) { tag = tag };

@@ -34,6 +34,11 @@ public class HomeTests : GameTest {
 		Shown(Run("Action_Right"), "Image Moto 2", "Image Lock", "Text Price: \"20000\"", "Button Next: disabled");
 		Hidden(Run("Action_Right", "Action_Right", "Action_Right", "Action_Right"), "Image Moto 4");
 		Shown(Host.Screen(), "Image Moto 5", "Text Price: \"500000\"");
+
+		var screen = Run("Action_Next");
+		Shown(screen, "Canvas Motos", "Button Next: disabled");
+		Hidden(screen, "Canvas Traces");
+		Assert.Equal(0, PlayerPrefs.GetInt("selectedMotorcycle"));
 	}
 
 	[Fact]
@@ -66,14 +71,15 @@ public class HomeTests : GameTest {
 	public void ChooseTrace() {
 		PlayerPrefs.SetInt("secondTraceDay", 1);
 		Load("Home");
-		var screen = Run("Action_Next", "togglesTrace 1 on", "Action_Trace2");
+		var screen = Run("Action_Next", "Action_Trace2");
 		Shown(screen, "Toggle Trace 2: [x]", "Toggle Morning: [ ]", "Image Lock Morning", "Image Lock Evening", "Image Lock Night");
 		Hidden(screen, "Image Lock Day");
 		Assert.Equal(4, CommonData.selectedTrace);
 
-		Shown(Run("togglesTime 2 on", "Action_Trace2"), "Toggle Evening: [x]");
-		Hidden(Run("togglesTrace 0 on", "Action_Trace1"), "Image Lock Morning");
-		Shown(Host.Screen(), "Toggle Evening: [ ]");
+		Shown(Run("togglesTime 2 on"), "Toggle Evening: [ ]");
+		Shown(Run("togglesTime 1 on", "Action_Trace2"), "Toggle Day: [x]");
+		Hidden(Run("togglesTrace 0 on"), "Image Lock Morning");
+		Shown(Host.Screen(), "Toggle Trace 1: [x]", "Toggle Trace 2: [ ]", "Toggle Day: [ ]");
 	}
 
 	[Fact]
@@ -91,6 +97,7 @@ public class HomeTests : GameTest {
 
 	[Fact]
 	public void StartRace() {
+		PlayerPrefs.SetInt("thirdTraceDay", 1);
 		Load("Home");
 		Shown(Run("Action_Next", "togglesTime 0 off", "Action_Game"), "Canvas Set Time");
 		Hidden(Run("Action_SetTimeOk"), "Canvas Set Time");

@@ -231,7 +231,7 @@ public class TraceTests : GameTest {
 		Car(2, 251.2f);
 		Moto.speed = 60;
 		Shown(Run("wait 2.5"), "Text Cars: \"1\"");
-		Run("Action_Home", "Action_Next", "Action_Game", "wait 0.1");
+		Run("Action_Pause", "Action_Home", "Action_Next", "Action_Game", "wait 0.1");
 		Shown(Host.Screen(), "Text Cars: \"0\"", "Text Hight: \"0.0 s\"");
 		Assert.Equal(0, StaticData.Score);
 	}
