@@ -64,7 +64,8 @@ public static class Host {
 			Console.WriteLine(shown != null ? _Refusal(shown) : method + ": no button on screen");
 			return;
 		}
-		if (button.GetComponent<Toggle>() != null) _Switch(button.GetComponent<Toggle>(), true);
+		var toggle = button.GetComponent<Toggle>();
+		if (toggle != null) _Switch(toggle, true);
 		try {
 			actions.GetType().GetMethod(method, Type.EmptyTypes).Invoke(actions, null);
 		} catch (TargetInvocationException e) {
@@ -138,12 +139,14 @@ public static class Host {
 		}
 		if (!(control is Slider) && !(control is Toggle && (value == "on" || value == "off"))) return false;
 		var gameObject = ((Component)control).gameObject;
-		if (_Refusal(gameObject) != null) {
-			Console.WriteLine(_Refusal(gameObject));
+		var refusal = _Refusal(gameObject);
+		var method = buttons.FirstOrDefault(b => b.Value.Contains(gameObject)).Key;
+		if (refusal != null) {
+			Console.WriteLine(refusal);
 		} else if (control is Slider) {
 			((Slider)control).value = _Number(value);
-		} else if (value == "on" && buttons.Any(b => b.Value.Contains(gameObject))) {
-			_Tap(buttons.First(b => b.Value.Contains(gameObject)).Key);
+		} else if (value == "on" && method != null) {
+			_Tap(method);
 		} else {
 			_Switch((Toggle)control, value == "on");
 		}
