@@ -20,8 +20,9 @@ public class GlobalShifter : MonoBehaviour {
 
 			_Initialize();
 
-		} catch (System.Exception) {
+		} catch (System.Exception e) {
 			
+			Debug.LogException(e);
 		}
 	}
 	
@@ -35,8 +36,9 @@ public class GlobalShifter : MonoBehaviour {
 
 			_Shifting();
 
-		} catch (System.Exception) {
+		} catch (System.Exception e) {
 			
+			Debug.LogException(e);
 		}
 	}
 
@@ -64,6 +66,10 @@ public class GlobalShifter : MonoBehaviour {
 		
 		foreach (var _object in shiftingObjects) {
 			
+			if (_object == null) {
+				continue;
+			}
+
 			_object.transform.position = new Vector3(_object.transform.position.x - TERRAIN_SIZE, _object.transform.position.y, _object.transform.position.z);
 		}
 

@@ -359,7 +359,7 @@ public class MotoController : MonoBehaviour {
 		textSpeed.text = (int) speed + " kmh";
 		// The "#.#" format prints an empty string for zero, which is why the next line treats zero
 		// separately.
-		textDistance.text = StaticData.Distanse.ToString ("#.#");
+		textDistance.text = StaticData.Distanse.ToString ("0.#");
         textHeight.text = (StaticData.BigSpeedDistanse == 0) ? "0.0 s" : (StaticData.BigSpeedDistanse.ToString ("#.#") + " s");
 		textCar.text = StaticData.Score.ToString ();
 	}

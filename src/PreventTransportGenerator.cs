@@ -40,13 +40,13 @@ public class PreventTransportGenerator : MonoBehaviour {
 			_motoController = _motocycle.GetComponent<MotoController> ();
 			_lastPositionZ = 0;
 			lastPosition = 0;
-		} catch (Exception) { }
+		} catch (Exception e) { Debug.LogException(e); }
 	}
 
 	private void Update () {
 		try {
 			_Generate ();
-		} catch (Exception) { }
+		} catch (Exception e) { Debug.LogException(e); }
 	}
 
 	private void _Generate () {

@@ -194,9 +194,8 @@ public class PreventTransportScript : MonoBehaviour {
 		                                      ref zVelocity, 
 		                                      smoothTime);
 		transform.position = new Vector3 (transform.position.x, transform.position.y, finalPositionZ);
-		// SmoothDamp rarely lands exactly on the target, so the blinker may keep flashing after
-		// the move.
-		if (transform.position.z == finishTurnPosition) {
+		// SmoothDamp may stop a hair short of the target, so the turn ends within 0.01 of it.
+		if (Mathf.Abs(transform.position.z - finishTurnPosition) < 0.01f) {
 			_isTurning = false;
 		}
 	}
@@ -215,7 +214,7 @@ public class PreventTransportScript : MonoBehaviour {
 		                                      ref zVelocity, 
 		                                      smoothTime);
 		transform.position = new Vector3 (transform.position.x, transform.position.y, finalPositionZ);
-		if (transform.position.z == finishTurnPosition) {
+		if (Mathf.Abs(transform.position.z - finishTurnPosition) < 0.01f) {
 			_isTurning = false;
 		}
 	}

@@ -58,8 +58,8 @@ public class ScoreSoluter : MonoBehaviour {
 	/// Метод подсчёта очков и их вывода.
 	/// </summary>
 	public void Solute () {
-		textDistance.text = StaticData.Distanse.ToString ("#.#");
-		textHight.text = StaticData.BigSpeedDistanse.ToString ("#.#");
+		textDistance.text = StaticData.Distanse.ToString ("0.#");
+		textHight.text = StaticData.BigSpeedDistanse.ToString ("0.#");
 		textCars.text = StaticData.Score + string.Empty;
 		textDangerous.text = StaticData.Bonuses + string.Empty;
 		

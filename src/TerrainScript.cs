@@ -35,13 +35,13 @@ public class TerrainScript : MonoBehaviour {
 	private void Awake () {
 		try {
 			_Initialize ();
-		} catch (Exception) { }
+		} catch (Exception e) { Debug.LogException(e); }
 	}
 
 	private void Update () {
 		try {
 			_Execute ();
-		} catch (Exception) { }
+		} catch (Exception e) { Debug.LogException(e); }
 	}
 
 	/// <summary>

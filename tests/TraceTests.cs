@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -36,7 +37,7 @@ public class TraceTests : GameTest {
 		Assert.InRange(Moto.speed, 21.5f, 22);
 		Run("wait 1");
 		Assert.Equal(20, Moto.speed);
-		Assert.Equal((Moto.transform.position.x / 400).ToString("#.#"), GameObject.FindWithTag("Text Distance").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal((Moto.transform.position.x / 400).ToString("0.#"), GameObject.FindWithTag("Text Distance").GetComponent<UnityEngine.UI.Text>().text);
 	}
 
 	[Fact]
@@ -177,6 +178,9 @@ public class TraceTests : GameTest {
 	[Fact]
 	public void RoadTilesMoveAheadAndTheWorldShiftsBack() {
 		Load("Trace");
+		// A missing entry among the shifting objects is passed over.
+		var shifter = GameObject.Find("Global Shifter").GetComponent<GlobalShifter>();
+		shifter.shiftingObjects = new GameObject[] { null }.Concat(shifter.shiftingObjects).ToArray();
 		Moto.transform.position = new Vector3(495, 1, 250);
 		var car = Car(20, 246.36f);
 		Run("wait 1");

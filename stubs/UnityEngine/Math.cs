@@ -139,6 +139,10 @@ namespace UnityEngine {
 
 	public static class Mathf {
 
+		public static float Abs(float f) {
+			return Math.Abs(f);
+		}
+
 		/// <summary>
 		/// Moves current toward target as a critically damped spring that settles in about
 		/// smoothTime, over Time.deltaTime; no overshoot. Nothing moves while deltaTime is 0.

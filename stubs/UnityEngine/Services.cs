@@ -66,6 +66,10 @@ namespace UnityEngine {
 		public static void Log(object message) {
 			Console.WriteLine(message);
 		}
+
+		public static void LogException(Exception exception) {
+			Console.Error.WriteLine(exception);
+		}
 	}
 
 	public static class Application {
