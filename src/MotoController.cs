@@ -357,8 +357,8 @@ public class MotoController : MonoBehaviour {
 		// Displayed distance is X travelled / 400. For example, 2000 units shows as 5.
 		StaticData.Distanse = (transform.position.x - _startPositionX) / 400;
 		textSpeed.text = (int) speed + " kmh";
-		// The "#.#" format prints an empty string for zero, which is why the next line treats zero
-		// separately.
+		// The "#.#" format prints an empty string for zero, which is why the height line treats
+		// zero separately.
 		textDistance.text = StaticData.Distanse.ToString ("0.#");
         textHeight.text = (StaticData.BigSpeedDistanse == 0) ? "0.0 s" : (StaticData.BigSpeedDistanse.ToString ("#.#") + " s");
 		textCar.text = StaticData.Score.ToString ();
