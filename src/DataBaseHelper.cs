@@ -222,7 +222,7 @@ public class DataBaseHelper : MonoBehaviour
 	public static int Load_Trace(string key)
 	{
 		// Key names match the CommonData field names exactly; a track added there needs a case
-		// here and in Save_selectedTrace(string).
+		// here and in Save_Trace.
 		try
 		{
 			switch(key)
@@ -290,15 +290,15 @@ public class DataBaseHelper : MonoBehaviour
 					CommonData.fifthTraceNight = (int)PlayerPrefsHelper.Load(key, CommonData.fifthTraceNight.GetType());
 					return CommonData.fifthTraceNight;
 				default:
-					// Unknown keys fall to the overload below, which writes nothing and returns 0.
-					return Save_selectedTrace(key);
+					// Unknown keys fall to Save_Trace, which writes nothing and returns 0.
+					return Save_Trace(key);
 			}
 		}
 		catch(Exception)
 		{
 			// A missing key persists the field's in-memory value, its initializer unless set
 			// earlier, and returns it.
-			return Save_selectedTrace(key);
+			return Save_Trace(key);
 		}
 	}
 
@@ -403,7 +403,6 @@ public class DataBaseHelper : MonoBehaviour
 
 	public static void Save_selectedTrace()
 	{
-		// This overload saves selectedTrace; the one taking a key never does.
 		CommonData.selectedTrace = (int)PlayerPrefsHelper.Save("selectedTrace", CommonData.selectedTrace);
 	}
 	
@@ -412,10 +411,9 @@ public class DataBaseHelper : MonoBehaviour
 	/// </summary>
 	/// <param name="key">Ключ для настройки переменной в базе данных PlayerPrefs</param>
 
-	public static int Save_selectedTrace(string key)
+	public static int Save_Trace(string key)
 	{
-		// Despite the name, this writes the per-track flag named by key to PlayerPrefs and returns
-		// it.
+		// Writes the per-track flag named by key to PlayerPrefs and returns it.
 		switch(key)
 		{
 			case "firstTraceMorning":

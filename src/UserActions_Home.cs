@@ -209,115 +209,115 @@ public class UserActions_Home : MonoBehaviour {
 			
 			case 1: 
 				CommonData.firstTraceMorning = 1;
-				DataBaseHelper.Save_selectedTrace("firstTraceMorning");
+				DataBaseHelper.Save_Trace("firstTraceMorning");
 				imageLockMorning.SetActive(false);
 				break;
 			
 			case 2: 
 				CommonData.firstTraceNight = 1;
-				DataBaseHelper.Save_selectedTrace("firstTraceNight");
+				DataBaseHelper.Save_Trace("firstTraceNight");
 				imageLockNight.SetActive(false);
 				break;
 			
 			case 3: 
 				CommonData.firstTraceEvening = 1;
-				DataBaseHelper.Save_selectedTrace("firstTraceEvening");
+				DataBaseHelper.Save_Trace("firstTraceEvening");
 				imageLockEvening.SetActive(false);
 				break;
 			
 			case 4: 
 				CommonData.secondTraceDay = 1;
-				DataBaseHelper.Save_selectedTrace("secondTraceDay");
+				DataBaseHelper.Save_Trace("secondTraceDay");
 				imageLockDay.SetActive(false);
 				break;
 			
 			case 5: 
 				CommonData.secondTraceMorning = 1;
-				DataBaseHelper.Save_selectedTrace("secondTraceMorning");
+				DataBaseHelper.Save_Trace("secondTraceMorning");
 				imageLockMorning.SetActive(false);
 				break;
 			
 			case 6: 
 				CommonData.secondTraceNight = 1;
-				DataBaseHelper.Save_selectedTrace("secondTraceNight");
+				DataBaseHelper.Save_Trace("secondTraceNight");
 				imageLockNight.SetActive(false);
 				break;
 			
 			case 7: 
 				CommonData.secondTraceEvening = 1;
-				DataBaseHelper.Save_selectedTrace("secondTraceEvening");
+				DataBaseHelper.Save_Trace("secondTraceEvening");
 				imageLockEvening.SetActive(false);
 				break;
 			
 			case 8: 
 				CommonData.thirdTraceDay = 1;
-				DataBaseHelper.Save_selectedTrace("thirdTraceDay");
+				DataBaseHelper.Save_Trace("thirdTraceDay");
 				imageLockDay.SetActive(false);
 				break;
 			
 			case 9: 
 				CommonData.thirdTraceMorning = 1;
-				DataBaseHelper.Save_selectedTrace("thirdTraceMorning");
+				DataBaseHelper.Save_Trace("thirdTraceMorning");
 				imageLockMorning.SetActive(false);
 				break;
 			
 			case 10: 
 				CommonData.thirdTraceNight = 1;
-				DataBaseHelper.Save_selectedTrace("thirdTraceNight");
+				DataBaseHelper.Save_Trace("thirdTraceNight");
 				imageLockNight.SetActive(false);
 				break;
 			
 			case 11: 
 				CommonData.thirdTraceEvening = 1;
-				DataBaseHelper.Save_selectedTrace("thirdTraceEvening");
+				DataBaseHelper.Save_Trace("thirdTraceEvening");
 				imageLockEvening.SetActive(false);
 				break;
 			
 			case 12: 
 				CommonData.fourthTraceDay = 1;
-				DataBaseHelper.Save_selectedTrace("fourthTraceDay");
+				DataBaseHelper.Save_Trace("fourthTraceDay");
 				imageLockDay.SetActive(false);
 				break;
 			
 			case 13: 
 				CommonData.fourthTraceMorning = 1;
-				DataBaseHelper.Save_selectedTrace("fourthTraceMorning");
+				DataBaseHelper.Save_Trace("fourthTraceMorning");
 				imageLockMorning.SetActive(false);
 				break;
 			
 			case 14: 
 				CommonData.fourthTraceNight = 1;
-				DataBaseHelper.Save_selectedTrace("fourthTraceNight");
+				DataBaseHelper.Save_Trace("fourthTraceNight");
 				imageLockNight.SetActive(false);
 				break;
 			
 			case 15: 
 				CommonData.fourthTraceEvening = 1;
-				DataBaseHelper.Save_selectedTrace("fourthTraceEvening");
+				DataBaseHelper.Save_Trace("fourthTraceEvening");
 				imageLockEvening.SetActive(false);
 				break;
 			
 			case 16: 
 				CommonData.fifthTraceDay = 1;
-				DataBaseHelper.Save_selectedTrace("fifthTraceDay");
+				DataBaseHelper.Save_Trace("fifthTraceDay");
 				imageLockDay.SetActive(false);
 				break;
 			
 			case 17: 
 				CommonData.fifthTraceMorning = 1;
-				DataBaseHelper.Save_selectedTrace("fifthTraceMorning");
+				DataBaseHelper.Save_Trace("fifthTraceMorning");
 				imageLockMorning.SetActive(false);
 				break;
 			
 			case 18: 
 				CommonData.fifthTraceNight = 1;
-				DataBaseHelper.Save_selectedTrace("fifthTraceNight");
+				DataBaseHelper.Save_Trace("fifthTraceNight");
 				imageLockNight.SetActive(false);
 				break;
 			
 			case 19: 
 				CommonData.fifthTraceEvening = 1;
-				DataBaseHelper.Save_selectedTrace("fifthTraceEvening");
+				DataBaseHelper.Save_Trace("fifthTraceEvening");
 				imageLockEvening.SetActive(false);
 				break;
 		}
