@@ -26,7 +26,7 @@ public class BonuseChecker : MonoBehaviour {
 		// Scores only near top speed. With a maximum of 100, speed must be at least 80.
 		if(mc.API_GetMaxSpeed() - mc.speed > 20f) return;
 
-		if(!DangerousTextExtender.doId) DangerousTextExtender.doId = true;
+		if(!DangerousTextExtender.isPulsing) DangerousTextExtender.isPulsing = true;
 		if(!_danger.isPlaying && CommonData.gameMusic == 1) _danger.Play();
 		StaticData.Bonuses++;
 		textBonuse.text = StaticData.Bonuses + "";

@@ -6,7 +6,7 @@ public class DangerousTextExtender : MonoBehaviour {
 	/// Set by BonuseChecker and cleared here when the pulse ends, so hits during a pulse do not
 	/// restart it.
 	/// </summary>
-	public static bool doId = false;
+	public static bool isPulsing = false;
 
 	private Vector3 startScale;
 	private bool isExtending = true;
@@ -19,7 +19,7 @@ public class DangerousTextExtender : MonoBehaviour {
 	}
 
 	private void Update() {
-		if(!doId) return;
+		if(!isPulsing) return;
 		// Grows every axis by 2 per second until x is 1 above its start, about half a second, then
 		// shrinks back to the start scale.
 		if(transform.localScale.x - startScale.x < 1f && isExtending) transform.localScale = new Vector3(transform.localScale.x + 2f*Time.deltaTime, transform.localScale.y + 2f*Time.deltaTime, transform.localScale.z + 2f*Time.deltaTime);
@@ -28,7 +28,7 @@ public class DangerousTextExtender : MonoBehaviour {
 			transform.localScale = new Vector3(transform.localScale.x - 2f*Time.deltaTime, transform.localScale.y - 2f*Time.deltaTime, transform.localScale.z - 2f*Time.deltaTime);
 			if(startScale.x - transform.localScale.x >= 0) {
 				isExtending = true;
-				doId = false;
+				isPulsing = false;
 			}
 		}
 	}

@@ -616,7 +616,7 @@ public class UserActions_Home : MonoBehaviour {
 	public void Action_Game() {
 
 		bool isSelectedTrace = false;
-		bool isSelectedTimer = false;
+		bool isSelectedTime = false;
 
 		foreach (Toggle toggle in togglesTrace) {
 			
@@ -631,7 +631,7 @@ public class UserActions_Home : MonoBehaviour {
 			
 			if (toggle.isOn) {
 				
-				isSelectedTimer = true;
+				isSelectedTime = true;
 				break;
 			}
 		}
@@ -643,7 +643,7 @@ public class UserActions_Home : MonoBehaviour {
 			_SetData(true);
 			return;
 
-		} else if (!isSelectedTimer) {
+		} else if (!isSelectedTime) {
 			
 			_SetData();
 			return;
