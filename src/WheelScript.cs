@@ -6,11 +6,6 @@ using UnityEngine;
 
 public class WheelScript : MonoBehaviour
 {
-    public WheelScript()
-	{
-		
-	}
-
 /// <summary>
 /// Update вызывается каждый кад
 /// </summary>
